@@ -2,6 +2,7 @@ using System.Collections;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Tracks collected items and finished repairs, and switches story triggers on as counters reach
@@ -314,5 +315,6 @@ public class StoryManager : MonoBehaviour
 
     public void FinishTheGame()
     {
+        SceneManager.LoadScene("MainMenu");
     }
 }

@@ -89,8 +89,8 @@ public class TeleportToTowerZone : Interactable
     }
 
     /// <summary>
-    /// Order: fade out, tower image, fade in, thought, fade out, door sound, action, image off,
-    /// action again, fade in; the action therefore runs twice.
+    /// Order: fade out, tower image, fade in, thought, fade out, door sound, action, image off, fade
+    /// in.
     /// </summary>
     private System.Collections.IEnumerator FadeOutInRoutine(System.Action action, float duration)
     {
@@ -149,9 +149,6 @@ public class TeleportToTowerZone : Interactable
             ScreenFader.Instance.towerImage.gameObject.SetActive(false);
             yield return new WaitForSeconds(0.2f);
         }
-
-        // Выполняем переданное действие (например, телепорт)
-        action?.Invoke();
 
         // Плавно возвращаем экран
         yield return StartCoroutine(ScreenFader.Instance.FadeTo(0f, duration));
