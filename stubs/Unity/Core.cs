@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;

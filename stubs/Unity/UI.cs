@@ -94,7 +94,7 @@ namespace UnityEngine.InputSystem
         public KeyControl spaceKey { get; } = new KeyControl();
     }
 
-    public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
+    public enum InputActionPhase { Started, Performed, Canceled }
 
     public class InputAction
     {
