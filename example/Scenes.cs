@@ -17,8 +17,8 @@ public static class Scenes
     private const float Floor = -3f;
     private const int GroundLayer = 6;
     private static readonly AudioMixer mixer = new AudioMixer { name = "MainMixer" };
-    private static readonly AudioMixerGroup musicGroup = new AudioMixerGroup { name = "Music" };
-    private static readonly AudioMixerGroup sfxGroup = new AudioMixerGroup { name = "SFX" };
+    private static readonly AudioMixerGroup musicGroup = new AudioMixerGroup { name = "Music", audioMixer = mixer };
+    private static readonly AudioMixerGroup sfxGroup = new AudioMixerGroup { name = "SFX", audioMixer = mixer };
 
     public static void Register()
     {

@@ -75,11 +75,14 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { }
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer;
+    }
 
     public class AudioMixer : Object
     {
-        private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        internal readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 
         public bool SetFloat(string name, float value)
         {

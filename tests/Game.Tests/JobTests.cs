@@ -10,6 +10,7 @@ public class JobTests : Playthrough
     public void MainMenuButtonsAndSettings()
     {
         Assert.Contains("Начать игру", Screen);
+        Assert.Contains("audio  MenuMusic: menu_theme -> Music", Screen);
         Assert.False(Shown("Settings"));
         Run("click settings");
         Assert.True(Shown("Settings") && Shown("SettingsBG"));
