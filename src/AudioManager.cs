@@ -46,18 +46,18 @@ public class AudioManager: MonoBehaviour {
 
     public void SetMusicVolume (float volume) {
         // Turns a linear 0..1 slider value into decibels, e.g. 0.5 gives about -6 dB and 1 gives 0
-        // dB.
-        audioMixer.SetFloat (MUSIC_VOLUME_KEY, Mathf.Log10 (volume) * 20);
+        // dB; 0 gives -80 dB, as in VolumeSlider, since Log10(0) is minus infinity.
+        audioMixer.SetFloat (MUSIC_VOLUME_KEY, Mathf.Log10 (Mathf.Max (volume, 0.0001f)) * 20);
         PlayerPrefs.SetFloat (MUSIC_VOLUME_KEY, volume);
     }
 
     public void SetSFXVolume (float volume) {
-        audioMixer.SetFloat (SFX_VOLUME_KEY, Mathf.Log10 (volume) * 20);
+        audioMixer.SetFloat (SFX_VOLUME_KEY, Mathf.Log10 (Mathf.Max (volume, 0.0001f)) * 20);
         PlayerPrefs.SetFloat (SFX_VOLUME_KEY, volume);
     }
 
     public void SetMasterVolume (float volume) {
-        audioMixer.SetFloat (MASTER_VOLUME_KEY, Mathf.Log10 (volume) * 20);
+        audioMixer.SetFloat (MASTER_VOLUME_KEY, Mathf.Log10 (Mathf.Max (volume, 0.0001f)) * 20);
         PlayerPrefs.SetFloat (MASTER_VOLUME_KEY, volume);
     }
 }

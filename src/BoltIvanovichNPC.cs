@@ -64,8 +64,8 @@ public class BoltIvanovichNPC: Interactable {
             }
         }
 
-        // The flag is set again after the first dialogue ends, to hold input through the blackout
-        // until needGearPart2 clears it.
+        // The flag is set again after the first dialogue ends, to hold input through the blackout;
+        // it is cleared just before needGearPart2 starts.
         DialogueSystem.Instance.isDialogueActive = true;
         yield return new WaitForSeconds(0.5f);
         yield return StartCoroutine(ScreenFader.Instance.FadeTo(1f, ScreenFader.Instance.defaultFadeDuration));
@@ -76,6 +76,7 @@ public class BoltIvanovichNPC: Interactable {
         dialogueHolder.anim.SetBool("isGivingGear", true);
         yield return StartCoroutine(ScreenFader.Instance.FadeTo(0f, ScreenFader.Instance.defaultFadeDuration));
 
+        DialogueSystem.Instance.isDialogueActive = false;
         if (dialogueHolder.needGearPart2 != null) {
             if (DialogueSystem.Instance != null) {
                 DialogueSystem.Instance.StartDialogue(dialogueHolder.needGearPart2, dialogueHolder.boltPosition);

@@ -74,13 +74,11 @@ public class DialogueSystem: MonoBehaviour {
     /// <param name="targetTransform">Цель, к которой повернётся игрок</param>
     public void StartDialogue(Dialogue dialogue, Transform targetTransform = null) {
         Debug.Log(PlayerControl.Instance.isMonologue);
-        // This runs before the empty check, so a rejected dialogue leaves the player's talking
-        // animation on.
-        PlayerControl.Instance.playerAnimator.SetBool("isTalking", true);
         if (dialogue == null || dialogue.lines == null || dialogue.lines.Count == 0) {
             Debug.LogWarning($"Cannot start empty dialogue");
             return;
         }
+        PlayerControl.Instance.playerAnimator.SetBool("isTalking", true);
 
         isDialogueActive = true;
 

@@ -71,8 +71,8 @@ public class LucyNPC : Interactable
             }
         }
 
-        // Forced on after the first talk so PerformAction keeps rejecting input through the fades
-        // and waits until part 2 starts.
+        // Forced on after the first talk so PerformAction keeps rejecting input through the fades;
+        // cleared just before part 2 starts.
         DialogueSystem.Instance.isDialogueActive = true;
 
         yield return new WaitForSeconds(0.5f);
@@ -87,6 +87,7 @@ public class LucyNPC : Interactable
 
         yield return StartCoroutine(ScreenFader.Instance.FadeTo(0f, ScreenFader.Instance.defaultFadeDuration));
 
+        DialogueSystem.Instance.isDialogueActive = false;
         if (dialogueHolder.needPipePart2 != null && DialogueSystem.Instance != null)
         {
             DialogueSystem.Instance.StartDialogue(dialogueHolder.needPipePart2, dialogueHolder.lucyPosition);

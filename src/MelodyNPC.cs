@@ -76,8 +76,8 @@ public class MelodyNPC : Interactable
                 yield return null;
             }
         }
-        // Forced on so PerformAction rejects input during the fades until part 3 starts its own
-        // dialogue.
+        // Forced on so PerformAction rejects input during the fades; cleared just before part 3
+        // starts its own dialogue.
         DialogueSystem.Instance.isDialogueActive = true;
         dialogueHolder.anim.SetBool("isTalking", false);
         yield return new WaitForSeconds(0.5f);
@@ -99,6 +99,7 @@ public class MelodyNPC : Interactable
 
         yield return new WaitForSeconds(0.5f);
         dialogueHolder.anim.SetBool("isTalking", true);
+        DialogueSystem.Instance.isDialogueActive = false;
         if (dialogueHolder.needMusciPart3 != null && DialogueSystem.Instance != null)
         {
             DialogueSystem.Instance.StartDialogue(dialogueHolder.needMusciPart3, dialogueHolder.melodyPosition);

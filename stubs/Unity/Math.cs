@@ -50,6 +50,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static float Min(float a, float b) => Math.Min(a, b);
+        public static float Max(float a, float b) => Math.Max(a, b);
         public static float Log10(float f) => (float)Math.Log10(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);

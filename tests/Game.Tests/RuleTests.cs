@@ -76,5 +76,30 @@ public class RuleTests : Playthrough
         Run("click settings", "slider master 0");
         AudioManager.Instance.audioMixer.GetFloat("MasterParameter", out float db);
         Assert.Equal(-80f, db);
+        Run("click close", "click start");
+        AudioManager.Instance.audioMixer.GetFloat("MasterParameter", out db);
+        Assert.Equal(-80f, db);
+    }
+
+    [Fact]
+    public void HandoversWithoutTheirClosingTalksStillFreeThePlayer()
+    {
+        Arrive();
+        GameObject.Find("Bolt").GetComponent<BoltDialogueHolder>().needGearPart2 = null;
+        GameObject.Find("Lucy").GetComponent<LucyDialogueHolder>().needPipePart2 = null;
+        GameObject.Find("Melody").GetComponent<MelodyDialogueHolder>().needMusciPart3 = null;
+        TalkToNext();
+        TalkToNext();
+        TalkToNext();
+        EnterTower();
+        TakePaper();
+        GetGear();
+        GetPipe();
+        TalkToNext();
+        GoHomeAndSleep();
+        FindDictaphone();
+        Record();
+        Assert.True(Story.isHaveEverything);
+        Assert.False(DialogueSystem.Instance.isDialogueActive);
     }
 }
