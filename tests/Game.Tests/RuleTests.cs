@@ -84,13 +84,10 @@ public class RuleTests : Playthrough
     [Fact]
     public void HandoversWithoutTheirClosingTalksStillFreeThePlayer()
     {
-        Arrive();
+        MeetAll();
         GameObject.Find("Bolt").GetComponent<BoltDialogueHolder>().needGearPart2 = null;
         GameObject.Find("Lucy").GetComponent<LucyDialogueHolder>().needPipePart2 = null;
         GameObject.Find("Melody").GetComponent<MelodyDialogueHolder>().needMusciPart3 = null;
-        TalkToNext();
-        TalkToNext();
-        TalkToNext();
         EnterTower();
         TakePaper();
         GetGear();
