@@ -291,7 +291,6 @@ public class PlayerControl : MonoBehaviour
         inProcessOfPaper = true; // флаг, что процесс идёт
         // Ищем затемнение (чтобы сделать общий задний фон - затемнённый)
         if (ScreenFader.Instance.fadeImage == null) yield break;
-        Color color = ScreenFader.Instance.fadeImage.color;
 
         // Создание затемнения (выходит вместе с бумагой)
         yield return StartCoroutine(FadeTo(1f, 0.3f)); // Увеличиваем alpha до 1

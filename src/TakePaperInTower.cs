@@ -50,9 +50,6 @@ public class TakePaperInTower : Interactable
     {
         if (ScreenFader.Instance.fadeImage == null) yield break;
 
-        Color color = ScreenFader.Instance.fadeImage.color;
-
-
         // Создание затемнения (выходит вместе с бумагой)
         yield return StartCoroutine(ScreenFader.Instance.FadeTo(1f, duration)); // Увеличиваем alpha до 1
 

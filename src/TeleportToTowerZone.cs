@@ -102,8 +102,6 @@ public class TeleportToTowerZone : Interactable
             yield break;
         }
 
-        Color fadeColor = ScreenFader.Instance.fadeImage.color;
-
         // Плавно затемняем экран
         yield return StartCoroutine(ScreenFader.Instance.FadeTo(1f, duration));
 
