@@ -42,7 +42,7 @@ public class BoltIvanovichNPC: Interactable {
     private IEnumerator BoltDialogue (Dialogue _dialogue) {
 
         if (DialogueSystem.Instance != null) {
-            DialogueSystem.Instance?.StartDialogue(_dialogue, dialogueHolder.boltPosition);
+            DialogueSystem.Instance.StartDialogue(_dialogue, dialogueHolder.boltPosition);
             // If StartDialogue rejects an empty dialogue, the flag stays false and the wait exits
             // at once.
             while (DialogueSystem.Instance.isDialogueActive) {

@@ -75,7 +75,7 @@ public class DialogueSystem: MonoBehaviour {
     public void StartDialogue(Dialogue dialogue, Transform targetTransform = null) {
         Debug.Log(PlayerControl.Instance.isMonologue);
         if (dialogue == null || dialogue.lines == null || dialogue.lines.Count == 0) {
-            Debug.LogWarning($"Cannot start empty dialogue");
+            Debug.LogWarning("Cannot start empty dialogue");
             return;
         }
         PlayerControl.Instance.playerAnimator.SetBool("isTalking", true);

@@ -92,7 +92,7 @@ public class TeleportToTowerZone : Interactable
     /// Order: fade out, tower image, fade in, thought, fade out, door sound, action, image off, fade
     /// in.
     /// </summary>
-    private System.Collections.IEnumerator FadeOutInRoutine(System.Action action, float duration)
+    private IEnumerator FadeOutInRoutine(System.Action action, float duration)
     {
         var dialogue = thoughtDialogueBefore;
 
