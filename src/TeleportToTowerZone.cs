@@ -122,7 +122,7 @@ public class TeleportToTowerZone : Interactable
         {
             dialogue = thoughtDialogueAfter;
         }
-        // 2. Диалог-мысль
+        // Диалог-мысль
         if (dialogue != null && DialogueSystem.Instance != null)
         {
             DialogueSystem.Instance.StartDialogue(dialogue, null);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches that the game's features rest on.</summary>
 public class RuleTests : Playthrough
 {
     private static readonly string[] melodySmallTalk = { "Что-то сказал?", "М-м-м *играет*" };

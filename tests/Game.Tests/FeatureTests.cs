@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One test a job of the game, played as a player would.</summary>
-public class JobTests : Playthrough
+/// <summary>One test for each thing the game does, played as a player would.</summary>
+public class FeatureTests : Playthrough
 {
     [Fact]
     public void MainMenuButtonsAndSettings()
